@@ -1,0 +1,12 @@
+namespace IconMaker
+{
+    /// <summary>
+    /// Drawing tools that can be selected.
+    /// </summary>
+    public enum ToolType
+    {
+        Pen,
+        Eraser,
+        Picker,
+    }
+}
