@@ -46,4 +46,29 @@ namespace IconMaker
             if (this.execute != null) this.execute();
         }
     }
+
+    /// <summary>
+    /// ICommand wrapping an action that takes the command parameter as T. It is always enabled.
+    /// </summary>
+    public class DelegateCommand<T> : ICommand
+    {
+        private Action<T> execute;
+
+        public DelegateCommand(Action<T> execute)
+        {
+            this.execute = execute;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public event EventHandler CanExecuteChanged { add { } remove { } }
+
+        public void Execute(object parameter)
+        {
+            if (this.execute != null) this.execute((T)parameter);
+        }
+    }
 }

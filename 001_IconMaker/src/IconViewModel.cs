@@ -119,6 +119,8 @@ namespace IconMaker
                         };
 
                         Layers.Add(vm);
+                        SaveIconCommand.RaiseCanExecuteChanged();
+                        SaveAsIconCommand.RaiseCanExecuteChanged();
                         SelectCommand.Execute(vm);
                         Helpers.IsSaveRequire = true;
                     }
@@ -138,6 +140,8 @@ namespace IconMaker
                     {
                         SelectedLayer = null;
                         _layers.Remove(e);
+                        SaveIconCommand.RaiseCanExecuteChanged();
+                        SaveAsIconCommand.RaiseCanExecuteChanged();
                         if (_layers.Count > 0)
                         {
                             var last = _layers.LastOrDefault();

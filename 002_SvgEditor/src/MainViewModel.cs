@@ -72,6 +72,24 @@ namespace SvgEditor
         /// </summary>
         public bool IsConstrainProportion { get { return _isConstrainProportion; } set { _isConstrainProportion = value; if (value && _currentSvg != null) _currentSvg.Bwidth = _currentSvg.Bwidth; OnPropertyChanged("IsConstrainProportion"); } }
        
+        DelegateCommand _openCommand;
+        /// <summary>
+        /// The dialog starts in the directory of the last file opened.
+        /// </summary>
+        public DelegateCommand OpenCommand
+        {
+            get { return _openCommand ?? (_openCommand = new DelegateCommand(() =>
+            {
+                using (var fileDialog = new System.Windows.Forms.OpenFileDialog())
+                {
+                    fileDialog.Filter = "Svg Image (.svg)|*.svg";
+                    fileDialog.InitialDirectory = currentpath;
+                    if (fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                        OpenFile(fileDialog.FileName);
+                }
+            }));}
+        }
+
         #region export to file
         DelegateCommand _convertCommand;
         public DelegateCommand ConvertCommand
@@ -274,6 +292,34 @@ namespace SvgEditor
         }
 
         public event EventHandler CanExecuteChanged;
+    }
+
+    /// <summary>
+    /// ICommand wrapping an action that takes the command parameter as T. It is always enabled.
+    /// </summary>
+    public class DelegateCommand<T> : ICommand
+    {
+        private Action<T> execute;
+
+        public DelegateCommand(Action<T> execute)
+        {
+            this.execute = execute;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public void Execute(object parameter)
+        {
+            if (this.execute != null)
+            {
+                this.execute((T)parameter);
+            }
+        }
+
+        public event EventHandler CanExecuteChanged { add { } remove { } }
     }
 
     public class PassThroughConverter : System.Windows.Data.IValueConverter
