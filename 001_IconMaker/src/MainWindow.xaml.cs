@@ -45,21 +45,21 @@ namespace IconMaker
             Helpers.IsDragging = false;
             canvas.ReleaseMouseCapture();
             var layer = vm.Icon.SelectedLayer;
-            if (layer != null && stroke.Count == 1)
+            if (stroke.Count == 1)
                 layer.History.AddTrace(stroke[0]);
-            else if (layer != null && stroke.Count > 1)
+            else if (stroke.Count > 1)
                 layer.History.AddTrace(new MultiplePixelStore() { Items = stroke });
             stroke = new List<SinglePixelStore>();
         }
 
         /// <summary>
-        /// Maps the mouse position to a pixel of the selected layer, then picks its colour or paints
+        /// The layer shown is the selected one, so there is one while the mouse is on it. Maps the
+        /// mouse position to a pixel of the selected layer, then picks its colour or paints
         /// the brush's pixels, keeping each colour it overwrites.
         /// </summary>
         void Draw(Point position)
         {
             var layer = vm.Icon.SelectedLayer;
-            if (layer == null) return;
             var point = new Point(Math.Floor(position.X * layer.Size.Width / canvas.ActualWidth), Math.Floor(position.Y * layer.Size.Height / canvas.ActualHeight));
             if (!point.IsValidPoint(layer.Size)) return;
             var bitmap = layer.WriteableBitmap;

@@ -26,7 +26,7 @@ namespace SvgEditor
 
         private void Drawing_MouseMove(object sender, MouseEventArgs e)
         {
-            if (dragStart == null || vm.CurrentSvg == null) return;
+            if (dragStart == null) return;
             var position = e.GetPosition(canvas);
             vm.CurrentSvg.OffsetX += position.X - dragStart.Value.X;
             vm.CurrentSvg.OffsetY += position.Y - dragStart.Value.Y;
