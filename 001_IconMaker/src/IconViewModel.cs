@@ -183,7 +183,7 @@ namespace IconMaker
                         multiIcon.SelectedIndex = 0;
                         // When the file does not exist yet, saving falls back to Save As with
                         // IsNormalSave set. Only then does an .ico choice become the document's
-                        // file name and window title.
+                        // file name and window title. The unsaved flag is cleared only by a write.
                         if (!FileName.Exists)
                         {
                             IsNormalSave = true;
@@ -193,10 +193,9 @@ namespace IconMaker
                         else
                         {
                             multiIcon.Save(FileName.FullName, System.Drawing.IconLib.MultiIconFormat.ICO);
+                            Helpers.IsSaveRequire = false;
+                            SystemSounds.Beep.Play();
                         }
-                        // Cleared even when the Save As dialog was cancelled.
-                        Helpers.IsSaveRequire = false;
-                        SystemSounds.Beep.Play();
                     }
                     catch (Exception exe)
                     {
@@ -259,6 +258,7 @@ namespace IconMaker
                                 }
 
                                 multiIcon.Save(filaname, format);
+                                if (IsNormalSave) Helpers.IsSaveRequire = false;
                                 SystemSounds.Beep.Play();
                             }
                         }

@@ -65,12 +65,12 @@ namespace SvgEditor
         #region IValueConverter Members
 
         /// <summary>
-        /// Scale to whole percent, truncated toward zero, e.g. 0.756 becomes 75.0. The value must
-        /// be a boxed double or the cast throws.
+        /// Scale to whole percent, truncated toward zero, e.g. 0.756 becomes 75.0. Going through
+        /// decimal keeps 0.57 at 57.0. The value must be a boxed double or the cast throws.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return (double)(int)((double)value * 100);
+            return (double)(int)((decimal)(double)value * 100);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

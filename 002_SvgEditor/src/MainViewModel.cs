@@ -50,7 +50,7 @@ namespace SvgEditor
         FileSvgReader svgReader;
 
         SvgItemVM _currentSvg;
-        public SvgItemVM CurrentSvg { get { return _currentSvg; } set { _currentSvg = value; OnPropertyChanged("CurrentSvg"); OnPropertyChanged("Title"); } }
+        public SvgItemVM CurrentSvg { get { return _currentSvg; } set { _currentSvg = value; OnPropertyChanged("CurrentSvg"); OnPropertyChanged("Title"); ConvertCommand.RaiseCanExecuteChanged(); } }
 
         public string Title 
         {
@@ -105,8 +105,8 @@ namespace SvgEditor
                         var outFormat = Path.GetExtension(outPath);
 
                         // Separate horizontal and vertical scales let an unlocked size stretch the
-                        // image, e.g. Bwidth 400 over bounds width 200 gives 2.0. This needs a
-                        // loaded drawing, since CurrentSvg is used without a null check.
+                        // image, e.g. Bwidth 400 over bounds width 200 gives 2.0. The command is
+                        // enabled only once a drawing is loaded.
                         var scale = (CurrentSvg.Bwidth / CurrentSvg.DrawingGroup.Bounds.Width);
                         var scaleheight = (CurrentSvg.Bheight / CurrentSvg.DrawingGroup.Bounds.Height);
                         try
@@ -121,7 +121,7 @@ namespace SvgEditor
                     }
 
                 }
-            }));}
+            }, () => CurrentSvg != null));}
         }
 
         /// <summary>
@@ -160,17 +160,19 @@ namespace SvgEditor
         }
 
         /// <summary>
-        /// Matching is exact and case-sensitive on the extension with its dot, so ".PNG" or ".jpeg"
-        /// returns null.
+        /// Matching ignores case on the extension with its dot, so ".PNG" gives PNG; an extension
+        /// that is not listed returns null.
         /// </summary>
         BitmapEncoder SelectEncoder(string targetformat)
         {
-            switch (targetformat)
+            switch (targetformat.ToLowerInvariant())
             {
                 case ".png":
                     return new PngBitmapEncoder();
+                case ".jpeg":
                 case ".jpg":
                     return new JpegBitmapEncoder();
+                case ".tif":
                 case ".tiff":
                     return new TiffBitmapEncoder();
                 case ".gif":
