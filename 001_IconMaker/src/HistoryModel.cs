@@ -60,16 +60,16 @@ namespace IconMaker
                     // stored colour is written last. The redo entry is then built in this reversed
                     // order, and redo reverses it once more.
                     multiStore.Items.Reverse();
-                    MultiplePixelStore multiOggl = new MultiplePixelStore() {
+                    MultiplePixelStore replacedStore = new MultiplePixelStore() {
                         Items = new List<SinglePixelStore>(multiStore.Items.Count)
                     };
                     foreach (SinglePixelStore store in multiStore.Items)
                     {
                         Color color = this.Bitmap.GetPixel((int)store.Point.X, (int)store.Point.Y);
-                        multiOggl.Items.Add(new SinglePixelStore(color, store.Point));
+                        replacedStore.Items.Add(new SinglePixelStore(color, store.Point));
                         this.Bitmap.SetPixel((int)store.Point.X, (int)store.Point.Y, store.Color);
                     }
-                    this.StackRedo.Push(multiOggl);
+                    this.StackRedo.Push(replacedStore);
                 }
             }
             OnPropertyChanged("IsHaveTrace");
@@ -96,17 +96,17 @@ namespace IconMaker
                 {
                     MultiplePixelStore multiStore = (MultiplePixelStore)obj;
                     multiStore.Items.Reverse();
-                    MultiplePixelStore multiOggl = new MultiplePixelStore()
+                    MultiplePixelStore replacedStore = new MultiplePixelStore()
                     {
                         Items = new List<SinglePixelStore>(multiStore.Items.Count)
                     };
                     foreach (SinglePixelStore store in multiStore.Items)
                     {
                         Color color = this.Bitmap.GetPixel((int)store.Point.X, (int)store.Point.Y);
-                        multiOggl.Items.Add(new SinglePixelStore(color, store.Point));
+                        replacedStore.Items.Add(new SinglePixelStore(color, store.Point));
                         this.Bitmap.SetPixel((int)store.Point.X, (int)store.Point.Y, store.Color);
                     }
-                    Stack.Push(multiOggl);
+                    Stack.Push(replacedStore);
                 }
             }
             OnPropertyChanged("IsHaveTrace");
@@ -139,7 +139,7 @@ namespace IconMaker
         /// Removes the newest undo entry without touching the bitmap and returns its points. Throws
         /// if the undo stack is empty.
         /// </summary>
-        public IList<SinglePixelStore> RelaseLast()
+        public IList<SinglePixelStore> ReleaseLast()
         {
             List<SinglePixelStore> list = new List<SinglePixelStore>();
             var last = Stack.Pop();

@@ -234,11 +234,11 @@ namespace IconMaker
                             dlg.Filter = "ICON |*.ico|CPL |*.cpl|DLL |*.dll|EXE |*.exe|ICL |*.icl|OCX |*.ocx|SRC |*.src";
                             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                             {
-                                string filaname = dlg.FileName;
-                                string ext = Path.GetExtension(filaname);
+                                string fileName = dlg.FileName;
+                                string ext = Path.GetExtension(fileName);
                                 if (IsNormalSave && ext == ".ico")
                                 {
-                                    this.FileName = new FileInfo(filaname);
+                                    this.FileName = new FileInfo(fileName);
                                     Parent.Title = String.Format("Free Icon Maker - {0}", FileName.Name);
                                 }
                                 var format = System.Drawing.IconLib.MultiIconFormat.ICO;
@@ -257,7 +257,7 @@ namespace IconMaker
                                     }
                                 }
 
-                                multiIcon.Save(filaname, format);
+                                multiIcon.Save(fileName, format);
                                 if (IsNormalSave) Helpers.IsSaveRequire = false;
                                 SystemSounds.Beep.Play();
                             }

@@ -128,7 +128,7 @@ namespace SvgEditor
         /// The drawing is shifted so its bounds start at the origin, then scaled. The bitmap is
         /// sized to the scaled bounds at 96 dpi, so one unit is one pixel.
         /// </summary>
-        public void SaveDrawingToFile(Drawing drawing, string exportfileName, double scaleWidth, double scaleHeight, string ouputformat)
+        public void SaveDrawingToFile(Drawing drawing, string exportfileName, double scaleWidth, double scaleHeight, string outputFormat)
         {
 
 
@@ -151,7 +151,7 @@ namespace SvgEditor
             rtb.Render(drawingVisual);
 
 
-            BitmapEncoder encoder = SelectEncoder(ouputformat);
+            BitmapEncoder encoder = SelectEncoder(outputFormat);
             encoder.Frames.Add(BitmapFrame.Create(rtb));
             using (var fs = new FileStream(exportfileName, FileMode.Create))
             {

@@ -105,15 +105,15 @@ namespace SvgEditor
         public int Left { get { return _left; } set { _left = value; OnPropertyChanged("Left"); OnPropertyChanged("Bleft"); } }
 
 
-        int __top;
-        public int Top { get { return __top; } set { __top = value; OnPropertyChanged("Top"); OnPropertyChanged("Btop"); } }
+        int _top;
+        public int Top { get { return _top; } set { _top = value; OnPropertyChanged("Top"); OnPropertyChanged("Btop"); } }
 
 
         /// <summary>
         /// The offset is kept apart from the integer position so fractional shifts survive.
         /// </summary>
         public double Bleft { get { return _left + _offsetX; } }
-        public double Btop { get { return __top + _offsetY; } }
+        public double Btop { get { return _top + _offsetY; } }
 
         double _offsetX;
         public double OffsetX { get { return _offsetX; } set { _offsetX = value; OnPropertyChanged("Bleft"); } }
