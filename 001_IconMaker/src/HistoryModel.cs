@@ -50,7 +50,7 @@ namespace IconMaker
                 {
                     SinglePixelStore store = (SinglePixelStore)obj;
                     Color color = this.Bitmap.GetPixel((int)store.Point.X, (int)store.Point.Y);
-                    this.StackRedo.Push((new SinglePixelStore(color, store.Point)));
+                    this.StackRedo.Push(new SinglePixelStore(color, store.Point));
                     this.Bitmap.SetPixel((int)store.Point.X, (int)store.Point.Y, store.Color);
                 }
                 else

@@ -22,8 +22,7 @@ namespace SvgEditor
         /// </summary>
         public void OpenFile(string svgfilename)
         {
-            var currentdir = Path.GetDirectoryName(svgfilename);
-            currentpath = currentdir;
+            currentpath = Path.GetDirectoryName(svgfilename);
 
             try
             {
